@@ -16,7 +16,7 @@ namespace DradeDor
             string targetstring = "";
             if (sourcelang != "" && targetlang != "")
             {
-                string url = "http://gbtapp02.ixtelio.local:8007/translationapi/amazon/translate";
+                string url = (Environment.GetEnvironmentVariable("MTCLIENT_URL") ?? "http://gbtapp02.ixtelio.local:8007") + "/translationapi/amazon/translate";
                 MT_Data data = new MT_Data();
                 data.Texts = new string[] { source };
                 data.source = sourcelang;
