@@ -133,14 +133,7 @@ namespace Sdl.LanguagePlatform.Core
     {
         public SegmentRange(int index, int from, int into)
         {
-            Index = index;
-            From = from;
-            Into = into;
         }
-
-        public int Index { get; private set; }
-        public int From { get; private set; }
-        public int Into { get; private set; }
     }
 }
 
@@ -155,9 +148,6 @@ namespace Sdl.LanguagePlatform.Core.Tokenization
     {
         public SimpleToken(string text)
         {
-            Text = text;
         }
-
-        public string Text { get; private set; }
     }
 }

@@ -57,11 +57,9 @@ namespace Sdl.LanguagePlatform.TranslationMemory
     {
         public Penalty(PenaltyType type, int malus)
         {
-            Type = type;
             Malus = malus;
         }
 
-        public PenaltyType Type { get; private set; }
         public int Malus { get; private set; }
     }
 
@@ -75,12 +73,7 @@ namespace Sdl.LanguagePlatform.TranslationMemory
     {
         public PersistentObjectToken(int id, Guid guid)
         {
-            Id = id;
-            Guid = guid;
         }
-
-        public int Id { get; private set; }
-        public Guid Guid { get; private set; }
     }
 
     public class TranslationUnit
