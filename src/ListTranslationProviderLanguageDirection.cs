@@ -101,6 +101,7 @@ namespace DradeDor
                     //for each TU
                     foreach (List<string> list in listTrans)
                     {
+                        target = new Segment(_languageDirection.TargetCulture);
                         target.Add(list[1]);
                         results.Add(CreateMTResult(segment, target, taggedtext, list[1])); // <-- mt suggestions
                     }
