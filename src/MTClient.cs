@@ -41,15 +41,17 @@ namespace DradeDor
                     streamWriter.Write(rawResp);
                 }
 
-                HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                var streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.UTF8); // response streamer
-                var retStr = streamReader.ReadToEnd();//get response string
-                MT_Return json_ret = serializer.Deserialize<MT_Return>(retStr);
-                if (json_ret.data != null)
+                using (HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (var streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.UTF8)) // response streamer
                 {
-                    if (json_ret.data.Length != 0)
+                    var retStr = streamReader.ReadToEnd();//get response string
+                    MT_Return json_ret = serializer.Deserialize<MT_Return>(retStr);
+                    if (json_ret.data != null)
                     {
-                        targetstring = json_ret.data[0];
+                        if (json_ret.data.Length != 0)
+                        {
+                            targetstring = json_ret.data[0];
+                        }
                     }
                 }
             }
