@@ -30,7 +30,7 @@ namespace DradeDor
                 var serializer = new JavaScriptSerializer();
                 //init final request
                 serializer.MaxJsonLength = Int32.MaxValue;
-                var rawResp = serializer.Serialize(new { q = data.Texts, data.source, data.target, data.phone, data.engine, data.useglossary, data.password, data.leadingprompt });
+                var rawRequest = serializer.Serialize(new { q = data.Texts, data.source, data.target, data.phone, data.engine, data.useglossary, data.password, data.leadingprompt });
 
                 HttpWebRequest httpWebRequest = WebRequest.Create(url) as HttpWebRequest; //create web request
                 
@@ -38,7 +38,7 @@ namespace DradeDor
                 httpWebRequest.Method = "POST"; //set post method
                 using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
                 {
-                    streamWriter.Write(rawResp);
+                    streamWriter.Write(rawRequest);
                 }
 
                 using (HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
