@@ -288,7 +288,7 @@ namespace DradeDor
         private List<Token> Tokenize(Segment segment)
         {
             List<Token> list = new List<Token>();
-            int num1 = 0;
+            int tokenindex = 0;
             foreach (SegmentElement segmentElement in segment.Elements)
             {
                 if (segmentElement == null)
@@ -299,9 +299,9 @@ namespace DradeDor
                     if (!string.IsNullOrEmpty(text))
                     {
                         SimpleToken simpleToken = new SimpleToken(text);
-                        simpleToken.Span = new SegmentRange(num1, 0, text.Length - 1);
+                        simpleToken.Span = new SegmentRange(tokenindex, 0, text.Length - 1);
                         list.Add(simpleToken);
-                        ++num1;
+                        ++tokenindex;
                     }
                 }
             }
