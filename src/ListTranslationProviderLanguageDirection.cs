@@ -20,7 +20,7 @@ namespace DradeDor
         private ListTranslationOptions _options;
         ListTranslationProviderElementVisitor _visitor;
         List<List<string>> listTrans;
-        MTClient dc;
+        MTClient mtClient;
         /// <summary>
         /// Initializes a new instance of the <see cref="ListTranslationProviderLanguageDirection"/> class.
         /// </summary>
@@ -28,7 +28,7 @@ namespace DradeDor
         /// <param name="languages">The languages.</param>
         public ListTranslationProviderLanguageDirection(ListTranslationProvider provider, LanguagePair languages)
         {
-            dc = new MTClient();
+            mtClient = new MTClient();
             // store creating provider
             _provider = provider;
 
@@ -95,7 +95,7 @@ namespace DradeDor
             {
                 settings.MaxResults = 3;
                 // Retrieve translation from MT provider
-                listTrans = dc.get_TUlist(_options.Phone, _options.Engine, taggedtext, _options.Sourcelangcode, _options.Targetlangcode, _options.Useglossary, _options.Password,_options.Leadingprompt);
+                listTrans = mtClient.get_TUlist(_options.Phone, _options.Engine, taggedtext, _options.Sourcelangcode, _options.Targetlangcode, _options.Useglossary, _options.Password,_options.Leadingprompt);
                 if (listTrans.Count >= 1)
                 {
                     //for each TU
