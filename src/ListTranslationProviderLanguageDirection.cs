@@ -168,16 +168,13 @@ namespace DradeDor
         private SearchResult CreateMTResult(Segment searchSegment, Segment targetSegment, string sourcestring, string targetstring)
         {
             TranslationUnit translationUnit = new TranslationUnit();
-            Segment source = null;
-            Segment target = null;
-            source = searchSegment.Duplicate();
+            Segment source = searchSegment.Duplicate();
             DradeDor_TranslationProviderTagPlacer placer = new DradeDor_TranslationProviderTagPlacer(source);
 
             translationUnit.SourceSegment = source;
             if (placer.CheckTarget(targetstring))
             {
-                target = placer.GetTaggedSegment(targetstring).Duplicate();
-                translationUnit.TargetSegment = target;
+                translationUnit.TargetSegment = placer.GetTaggedSegment(targetstring).Duplicate();
             }
             else
             {
